@@ -1,0 +1,10 @@
+namespace Talrotro.Rtd.Framework
+{
+	public class OptionRecognizerNull : IOptionRecognizer
+	{
+		public bool Recongnize(ref string key, ref string value)
+		{
+			return false;
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace Talrotro.Rtd.Framework
+{
+	public class TopicAsyncEventNull : ITopicAsyncEvent
+	{
+		public void OnDataTick(int topicId, object data) { }
+	}
+}
