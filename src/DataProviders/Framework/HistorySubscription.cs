@@ -36,7 +36,7 @@ namespace Talrotro.Rtd.Framework.Subscription
         bool _quoteGPA;
         bool _displayAsYield = true;
         bool _showDates;
-        bool _InvertedLayout;
+        bool _invertedLayout;
         int? _maxPoints;
         DateFormat _dateFormat = DateFormat.MicrosoftDateSerial;
         IReportReceiver _reportReceiver;
@@ -92,7 +92,7 @@ namespace Talrotro.Rtd.Framework.Subscription
         public Boolean QuoteGPA { get { return _quoteGPA; } set { _quoteGPA = value; } }
         public Boolean DisplayAsYield { get { return _displayAsYield; } set { _displayAsYield = value; } }
         public Boolean ShowDates { get { return _showDates; } set { _showDates = value; } }
-        public Boolean InvertedLayout { get { return _InvertedLayout; } set { _InvertedLayout = value; } }
+        public Boolean InvertedLayout { get { return _invertedLayout; } set { _invertedLayout = value; } }
         public Int32? MaxPoints { get { return _maxPoints > 0 ? _maxPoints : null; } set { _maxPoints = value; } }
 
         /// <summary>
@@ -125,12 +125,12 @@ namespace Talrotro.Rtd.Framework.Subscription
                     case "QuoteGPA":  _quoteGPA = bool.Parse(option.Value);                                              break;
                     case "DisplayAsYield":  _displayAsYield = bool.Parse(option.Value);                                          break;
                     case "ShowDates":  _showDates = bool.Parse(option.Value);                                              break;
-                    case "InvertedLayout": _InvertedLayout = bool.Parse(option.Value); break;
+                    case "InvertedLayout": _invertedLayout = bool.Parse(option.Value); break;
                     case "MaxPoints":  _maxPoints = Int32.Parse(option.Value);                                              break;
                     case "DateFormat":  _dateFormat = (DateFormat)Enum.Parse(typeof(DateFormat), option.Value); break;
                     case "DisplayNonTradingDays":  _displayNonTradingDays = (NonTradingDaysDisplay)Enum.Parse(typeof(NonTradingDaysDisplay), option.Value); break;
                     case "NonTradingDayValue":
-                        if (Enum.IsDefined(typeof(NonTradingDaysValue), (string)option.Value))
+                        if (Enum.IsDefined(typeof(NonTradingDaysValue), option.Value))
                         {
                             _nonTradingDayValue = (NonTradingDaysValue)Enum.Parse(typeof(NonTradingDaysValue), option.Value);
                         }
