@@ -216,10 +216,7 @@ namespace Talrotro.Rtd.Framework
             else
                 if (!_refreshResubscribeSetting)
                 {
-                    bool isAvert = false;
-                    if (_pendingDataticks.ContainsKey(topicId) && ((_pendingDataticks[topicId] as string) == AVERT_TICK_FLAG)) isAvert = true;
-
-                    if (isAvert)
+                    if (_pendingDataticks.ContainsKey(topicId) && ((_pendingDataticks[topicId] as string) == AVERT_TICK_FLAG))
                     {
                         // the first tick after a resubscription is dropped to avoid N/A N/A conflation
                         lock (_suspendLock)
