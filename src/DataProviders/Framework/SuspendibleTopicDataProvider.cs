@@ -232,7 +232,7 @@ namespace Talrotro.Rtd.Framework
 
         #endregion
         #endregion
-        #region Nested Types
+        #region Helpers
         /// <summary>
         /// Returns false for the "not available" placeholder value.
         /// </summary>
@@ -254,7 +254,7 @@ namespace Talrotro.Rtd.Framework
         // Settings
         bool _refreshResubscribeSetting; 
         bool _active; 
-        //This GROUP COOKIE only allow suspend those grouped contric only.
+        //This GROUP COOKIE only allow suspend those grouped providers only.
         public readonly string GroupCookie;
 
         // Subscription State
